@@ -17,10 +17,10 @@ public class MenuTests : GameTest
 		Assert.Equal ("wdth: 1920 height: 1080", Text ("Text_WidthHeight"));
 		Assert.Equal ("dpi: 160", Text ("Text_dpi"));
 
-		LanguageManager language = LanguageManager.Instance;
+		Object[] singletons = { LanguageManager.Instance, BackgroundMusic.Instance, SoundsControll.Instance };
 		Run ("click StartGame", "key escape", "key escape");
 		Assert.Equal ("Main menu", Scene);
-		Assert.Same (language, LanguageManager.Instance);
+		Assert.Equal (singletons, new Object[] { LanguageManager.Instance, BackgroundMusic.Instance, SoundsControll.Instance });
 		Assert.Single (Object.FindObjectsOfType<LanguageManager> ());
 		Assert.Single (Object.FindObjectsOfType<BackgroundMusic> ());
 		Assert.Single (Object.FindObjectsOfType<SoundsControll> ());
