@@ -72,7 +72,6 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Behaviour
 	{
-		public Sprite sprite;
 		public int sortingOrder;
 	}
 

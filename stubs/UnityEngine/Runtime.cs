@@ -10,7 +10,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return 1f / 60; } }
-		public static float time { get { return Engine.time; } }
 		public static float timeSinceLevelLoad { get { return Engine.time - Engine.levelLoadTime; } }
 	}
 
