@@ -99,7 +99,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Behaviours ()
 		{
-			return objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<MonoBehaviour> ().Where (b => b.enabled).ToList ();
+			return Object.FindObjectsOfType<MonoBehaviour> ().Where (b => b.enabled).ToList ();
 		}
 
 		static void SendAll (string message)
@@ -159,7 +159,7 @@ namespace UnityEngine
 
 		static void Triggers ()
 		{
-			List<Collider2D> boxes = objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<Collider2D> ().ToList ();
+			Collider2D[] boxes = Object.FindObjectsOfType<Collider2D> ();
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)> ();
 			foreach (Collider2D trigger in boxes.Where (b => b.isTrigger))
 				foreach (Collider2D other in boxes.Where (b => !b.isTrigger))
