@@ -37,7 +37,7 @@ public class LoadLevel : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
-			if (Input.GetKey (KeyCode.Escape)) {
+			if (Input.GetKeyDown (KeyCode.Escape)) {
 				if (SoundsControll.Instance)
 					SoundsControll.Instance.PlayButton ();
 				StartCoroutine (loadMainMenu ());

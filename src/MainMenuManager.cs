@@ -185,7 +185,7 @@ public class MainMenuManager : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) {
-			if (Input.GetKey (KeyCode.Escape)) {
+			if (Input.GetKeyDown (KeyCode.Escape)) {
 				if (showSettings) {
 					HideSettings ();
 				}else

@@ -35,7 +35,7 @@ public class ScenesFading : MonoBehaviour {
 	/// </summary>
 	public float beginFade (int direction){
 		fadeDir = direction;
-		return fadeSpeed;
+		return 1 / fadeSpeed;
 	}
 	
 	void onLevelWasLoaded(){

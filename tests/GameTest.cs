@@ -13,7 +13,7 @@ using Xunit;
 /// </summary>
 public abstract class GameTest : IDisposable
 {
-	protected const string DragRow2Right = "drag 960 540 270 0", TapTile11 = "tap 636 864";
+	protected const string DragRow2Right = "drag 960 540 270 0", DragRow1Right = "drag 960 864 270 0", TapTile11 = "tap 636 864";
 	protected readonly StringWriter output = new StringWriter ();
 	readonly string folder = Directory.CreateTempSubdirectory ().FullName;
 
@@ -41,6 +41,14 @@ public abstract class GameTest : IDisposable
 	{
 		Application.Quit ();
 		Game.Boot ();
+	}
+
+	/// <summary>A phone's back key held down for that long, then the usual frames after a command.</summary>
+	protected static void HoldEscape (float seconds)
+	{
+		for (int i = 0; i < seconds * 60; i++)
+			Engine.Frame (null, "escape");
+		Run ("wait " + Game.settleSeconds);
 	}
 
 	protected string TakeOutput ()

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using AppodealAds.Unity.Api;
 using UnityEngine;
 using Xunit;
@@ -85,6 +86,9 @@ public class LevelTests : GameTest
 		Assert.False (Hidden ("Level End Menu"));
 		Restart ();
 		Assert.Equal (20, Achievements.GetBones ());
+		// Row 1 goes once round, so tile 1-1 shows through its copy and all three turn on the solving tap.
+		Run ("click StartGame", "click 1", DragRow2Right, DragRow1Right, DragRow1Right, DragRow1Right, TapTile11);
+		Assert.Single (Regex.Matches (TakeOutput (), "Analytics: LevelEnd"));
 	}
 
 	[Fact]
@@ -200,6 +204,9 @@ public class LevelTests : GameTest
 	public void EscapeInALevelGoesBackToLevelSelect ()
 	{
 		Run ("click StartGame", "key escape");
+		Assert.Equal ("Select level", Scene);
+		Run ("click 1");
+		HoldEscape (3);
 		Assert.Equal ("Select level", Scene);
 	}
 

@@ -48,6 +48,10 @@ public class MenuTests : GameTest
 		Run ("click ShowSettings", "key escape");
 		Assert.False (menu.GetBool ("ShowSettings"));
 		Assert.False (Engine.quit);
+		Run ("click ShowSettings");
+		HoldEscape (0.5f);
+		Assert.False (menu.GetBool ("ShowSettings"));
+		Assert.False (Engine.quit);
 		Run ("key escape");
 		Assert.True (Engine.quit);
 	}
@@ -127,7 +131,7 @@ public class MenuTests : GameTest
 		Run ("click StartGame", "wait 0.5");
 		Assert.Equal ("Main menu", Scene);
 		Assert.True (GUI.color.a > 0.3f);
-		Run ("wait 0.4");
+		Run ("wait 0.8");
 		Assert.Equal ("1", Scene);
 		Assert.True (GUI.color.a > 0.9f);
 		Run ("wait 1.5");

@@ -25,6 +25,7 @@ public class GameController : MonoBehaviour
 	private List<Transform> listOfMovingCells = new List<Transform>();
 	private List<Transform> listOfMovingCells_2 = new List<Transform>();
 	private bool ended;
+	private bool levelEnded;
 	private int lineNum;
 	private int columnNum;
 	public float speed = 0.02f;
@@ -81,7 +82,7 @@ public class GameController : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			if (Input.GetKey(KeyCode.Escape))
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
 				if (SoundsControll.Instance)
 				{
@@ -729,6 +730,9 @@ public class GameController : MonoBehaviour
 		
 		IEnumerator endOfLevelСonfirmed()
 		{
+			if (levelEnded)
+				yield break;
+			levelEnded = true;
 			Achievements.SetLevelReached(System.Convert.ToInt32(SceneManager.GetActiveScene().name));
 
 			string _levelEventName = "LevelEnd";
