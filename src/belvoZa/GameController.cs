@@ -507,7 +507,7 @@ public class GameController : MonoBehaviour
 		}
 		if (endOfLevel())
 		{
-			StartCoroutine(endOfLevelСonfirmed());
+			StartCoroutine(endOfLevelConfirmed());
 		}
 	}
 
@@ -560,7 +560,7 @@ public class GameController : MonoBehaviour
 		}
 		if (endOfLevel())
 		{
-			StartCoroutine(endOfLevelСonfirmed());
+			StartCoroutine(endOfLevelConfirmed());
 		}
 	}
 
@@ -728,7 +728,7 @@ public class GameController : MonoBehaviour
 		}
 	}
 		
-		IEnumerator endOfLevelСonfirmed()
+		IEnumerator endOfLevelConfirmed()
 		{
 			if (levelEnded)
 				yield break;
