@@ -26,7 +26,7 @@ public class MyAdvertisement : MonoBehaviour, IRewardedVideoAdListener, IInterst
 		// together.
 		Appodeal.setTesting(testing);
 		Appodeal.disableLocationPermissionCheck();
-		// Рewarded video
+		// Rewarded video
 		Appodeal.setRewardedVideoCallbacks(this);
 		// Interstitial ads
 		Appodeal.setInterstitialCallbacks (this);
