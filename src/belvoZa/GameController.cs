@@ -5,13 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Analytics;
 
-public enum TypeOfMoving
-{
-	None,
-	Horizontal,
-	Vertical
-}
-
 namespace belvoZa {
 	
 	
