@@ -590,8 +590,8 @@ public class GameController : MonoBehaviour
 		List<Transform> visibleCells = getCellsInVisibleZone();
 		for (int i = 0; i < visibleCells.Count; i++)
 		{
-			CellInfo _tmp_cellInfo = visibleCells[i].GetComponent<CellInfo>();
-			if (_tmp_cellInfo.neededPosition() == false)
+			CellInfo cellInfo = visibleCells[i].GetComponent<CellInfo>();
+			if (cellInfo.neededPosition() == false)
 			{
 				return false;
 			}
@@ -628,15 +628,15 @@ public class GameController : MonoBehaviour
 		{
 			return;
 		}
-		Transform vip_cell = listOfMovingCells[0];
+		Transform first_cell = listOfMovingCells[0];
 		Transform last_cell = listOfMovingCells[listOfMovingCells.Count - 1];
-		Transform vip_cell_2 = listOfMovingCells_2[0];
+		Transform first_cell_2 = listOfMovingCells_2[0];
 		Transform last_cell_2 = listOfMovingCells_2[listOfMovingCells_2.Count - 1];
 		switch (replacePlace)
 		{
 			case ReplacePlace.Bottom:
-				vip_cell.position = new Vector3(vip_cell.position.x, vip_cell.position.y - cellSize * listOfMovingCells.Count, 0f);
-				vip_cell_2.position = new Vector3(vip_cell_2.position.x, vip_cell_2.position.y - cellSize * listOfMovingCells_2.Count, 0f);
+				first_cell.position = new Vector3(first_cell.position.x, first_cell.position.y - cellSize * listOfMovingCells.Count, 0f);
+				first_cell_2.position = new Vector3(first_cell_2.position.x, first_cell_2.position.y - cellSize * listOfMovingCells_2.Count, 0f);
 				// offset records each wrap, so the final index shift in moveCells accounts for
 				// cells that were renumbered here.
 				offset--;
@@ -652,8 +652,8 @@ public class GameController : MonoBehaviour
 				offset++;
 				break;
 			case ReplacePlace.Right:
-				vip_cell.position = new Vector3(vip_cell.position.x + cellSize * listOfMovingCells.Count, vip_cell.position.y, 0f);
-				vip_cell_2.position = new Vector3(vip_cell_2.position.x + cellSize * listOfMovingCells_2.Count, vip_cell_2.position.y, 0f);
+				first_cell.position = new Vector3(first_cell.position.x + cellSize * listOfMovingCells.Count, first_cell.position.y, 0f);
+				first_cell_2.position = new Vector3(first_cell_2.position.x + cellSize * listOfMovingCells_2.Count, first_cell_2.position.y, 0f);
 				offset--;
 				break;
 		}
@@ -666,13 +666,13 @@ public class GameController : MonoBehaviour
 			}
 			if (replacePlace == ReplacePlace.Bottom)
 			{
-				vip_cell.GetComponent<CellInfo>().curHLineNum = listOfMovingCells[listOfMovingCells.Count - 1].GetComponent<CellInfo>().curHLineNum + 1;
+				first_cell.GetComponent<CellInfo>().curHLineNum = listOfMovingCells[listOfMovingCells.Count - 1].GetComponent<CellInfo>().curHLineNum + 1;
 			}
 			else
 			{
-				vip_cell.GetComponent<CellInfo>().curVLineNum = listOfMovingCells[listOfMovingCells.Count - 1].GetComponent<CellInfo>().curVLineNum + 1;
+				first_cell.GetComponent<CellInfo>().curVLineNum = listOfMovingCells[listOfMovingCells.Count - 1].GetComponent<CellInfo>().curVLineNum + 1;
 			}
-			listOfMovingCells[listOfMovingCells.Count - 1] = vip_cell;
+			listOfMovingCells[listOfMovingCells.Count - 1] = first_cell;
 
 			for (int i = 0; i < listOfMovingCells_2.Count - 1; i++)
 			{
@@ -680,13 +680,13 @@ public class GameController : MonoBehaviour
 			}
 			if (replacePlace == ReplacePlace.Bottom)
 			{
-				vip_cell_2.GetComponent<CellInfo>().curHLineNum = listOfMovingCells_2[listOfMovingCells_2.Count - 1].GetComponent<CellInfo>().curHLineNum + 1;
+				first_cell_2.GetComponent<CellInfo>().curHLineNum = listOfMovingCells_2[listOfMovingCells_2.Count - 1].GetComponent<CellInfo>().curHLineNum + 1;
 			}
 			else
 			{
-				vip_cell_2.GetComponent<CellInfo>().curVLineNum = listOfMovingCells_2[listOfMovingCells_2.Count - 1].GetComponent<CellInfo>().curVLineNum + 1;
+				first_cell_2.GetComponent<CellInfo>().curVLineNum = listOfMovingCells_2[listOfMovingCells_2.Count - 1].GetComponent<CellInfo>().curVLineNum + 1;
 			}
-			listOfMovingCells_2[listOfMovingCells_2.Count - 1] = vip_cell_2;
+			listOfMovingCells_2[listOfMovingCells_2.Count - 1] = first_cell_2;
 		}
 		else
 		{
