@@ -57,8 +57,7 @@ public class GameController : MonoBehaviour
 			//Show ads
 			switch (Random.Range(0,3)) {
 				case 0:
-					MyAdvertisement _myAdvertisement = FindObjectOfType<MyAdvertisement>();
-					_myAdvertisement.ShowInterstitial();
+					FindObjectOfType<MyAdvertisement>().ShowInterstitial();
 					break;
 				case 1:
 					if (!Achievements.GameRated())
@@ -542,7 +541,7 @@ public class GameController : MonoBehaviour
 			tr.rotation = Quaternion.Lerp(tr.rotation, newRotation, Time.deltaTime * rotationSpeed);
 			yield return null;
 		}
-		tr.rotation = Quaternion.AngleAxis(currentAngle - 90f, Vector3.forward); //rotate on 90 in z axis;
+		tr.rotation = newRotation; //rotate on 90 in z axis;
 		tr.GetComponent<SpriteRenderer>().sortingOrder = 0;
 		tr.GetChild(0).GetComponentInChildren<SpriteRenderer>().sortingOrder = 1;
 		tr.GetComponent<CellInfo>().changeRotNum();
@@ -728,10 +727,9 @@ public class GameController : MonoBehaviour
 			levelEnded = true;
 			Achievements.SetLevelReached(System.Convert.ToInt32(SceneManager.GetActiveScene().name));
 
-			string _levelEventName = "LevelEnd";
 			// earned_bones reports the total after the level bonus, which is added only a few
 			// lines later.
-			Analytics.CustomEvent(_levelEventName, new Dictionary<string, object>
+			Analytics.CustomEvent("LevelEnd", new Dictionary<string, object>
 				{
 					{ "level", "Level_" + SceneManager.GetActiveScene().name },
 					{ "time", Time.timeSinceLevelLoad},
