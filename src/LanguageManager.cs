@@ -48,10 +48,10 @@ public class LanguageManager : MonoBehaviour {
 		Xml_ru = Resources.Load("Languages/ru/strings") as TextAsset;
 		dic_en = new Dictionary<string, string>();
 		dic_ru = new Dictionary<string, string>();
-		FillDictionariesVoid();
+		FillDictionaries();
 	}
 
-	void FillDictionariesVoid(){
+	void FillDictionaries(){
 		var doc = new XmlDocument();
 		// No resolver, so external entities and DTDs are not fetched while parsing.
 		doc.XmlResolver = null;
@@ -61,12 +61,12 @@ public class LanguageManager : MonoBehaviour {
 		// Each string element needs a name attribute. A repeated name makes Add throw and stops
 		// the load.
 		foreach(XmlNode n in messageNodesEn)
-			dic_en.Add(((XmlNode) n.Attributes["name"]).Value, n.InnerText);
+			dic_en.Add(n.Attributes["name"].Value, n.InnerText);
 
 		doc.LoadXml(Xml_ru.text);
 		XmlNodeList messageNodesRu = doc.GetElementsByTagName("string");
 		foreach(XmlNode n in messageNodesRu)
-			dic_ru.Add(((XmlNode) n.Attributes["name"]).Value, n.InnerText);
+			dic_ru.Add(n.Attributes["name"].Value, n.InnerText);
 	}
 
 	/// <summary>
