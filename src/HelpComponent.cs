@@ -43,11 +43,11 @@ public class HelpComponent : MonoBehaviour {
 		if (bonesScript.IsRun())
 			return;
 
-		bool ads = false;
+		bool enoughBones = false;
 		if (bonesScript.GetBones () >= -writeOffBonesCost)
-			ads = true;
+			enoughBones = true;
 
-		if (ads) {
+		if (enoughBones) {
 			Analytics.CustomEvent ("ShowHelp", new Dictionary<string, object> {
 				{ "level", "Level_"+SceneManager.GetActiveScene().name },
 				{ "needMoreBones", false }
