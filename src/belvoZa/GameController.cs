@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Analytics;
@@ -212,9 +211,9 @@ public class GameController : MonoBehaviour
 		switch (type)
 		{
 			case TypeOfMoving.Horizontal:
-				for (int i = 0; i < cells.Count(); i++)
+				for (int i = 0; i < cells.Count; i++)
 				{
-					for (int j = cells.Count() - 1; j > i; j--)
+					for (int j = cells.Count - 1; j > i; j--)
 					{
 						if (cells[j - 1].GetComponent<CellInfo>().curVLineNum > cells[j].GetComponent<CellInfo>().curVLineNum)
 						{
@@ -226,9 +225,9 @@ public class GameController : MonoBehaviour
 				}
 				break;
 			case TypeOfMoving.Vertical:
-				for (int i = 0; i < cells.Count(); i++)
+				for (int i = 0; i < cells.Count; i++)
 				{
-					for (int j = cells.Count() - 1; j > i; j--)
+					for (int j = cells.Count - 1; j > i; j--)
 					{
 						if (cells[j - 1].GetComponent<CellInfo>().curHLineNum > cells[j].GetComponent<CellInfo>().curHLineNum)
 						{
